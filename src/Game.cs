@@ -338,6 +338,7 @@ public class Game : MonoBehaviour {
 		else
 		{
 			Val = currRuns.ToString();
+			GameConstants.TotalRuns += currRuns;
 		}
 		
 		// BallCounter is 1..6 at this point and picks the matching Txt_Ball_ label for this
@@ -616,7 +617,7 @@ public class Game : MonoBehaviour {
 			// size of the score.
 			scoreCounter += (matchPoints * Time.deltaTime)/2;
 		}
-		else if(scoreCounter > matchPoints)
+		else if(scoreCounter >= matchPoints)
 		{
 			DoneShowingScore = true;
 			scoreCounter = matchPoints;

@@ -8,8 +8,8 @@ public class SplashScreen : MonoBehaviour {
 	void Start () {
 		if(PlayerPrefs.GetInt("CCL_Version") == 0){
 			Debug.Log("Version Changed");
-			PlayerPrefs.SetInt("CCL_Version" , 2);
 			ClearData();
+			PlayerPrefs.SetInt("CCL_Version" , 2);
 		}
 
 		GameObject.Find("TeamData").SendMessage("SaveData");
