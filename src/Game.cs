@@ -433,6 +433,9 @@ public class Game : MonoBehaviour {
 	{
 		if(OverCounter == GameConstants.TotalOvers || NmbrOfWickets >= 10)
 		{
+			// Ends the SendBalls chain, as SetGameOverButtons does, so that no ball follows a tenth
+			// wicket taken mid-over.
+			NmbrOfBalls = 7;
 			TxtResult = GameConstants.TeamNames[GameConstants.MyTeam] +" Set a target of\n"+ (GameConstants.TotalRuns + 1) +" runs against "+ GameConstants.TeamNames[GameConstants.Opponent] +"..!!";
 			
 			ShowTwoPlayerStatus(true, TxtResult);

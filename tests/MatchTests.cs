@@ -51,6 +51,14 @@ public class MatchTests : GameTest {
 	}
 
 	[Fact]
+	public void TenWicketsEndTheFirstInningsMidOverWithNoBallAfter() {
+		Launch("wait 8", "SelectGameMode 2", "SelectTeam 3", "SelectTeam 5", "SetTotalOvers 5", "wait 11", "Resume", "wait 8");
+		Assert.Equal("10", Text("Txt_Wickets"));
+		Assert.Equal("0/10", Text("Txt_Score_P1"));
+		Assert.Equal(0, Count("Btn_PlayAgain: Show"));
+	}
+
+	[Fact]
 	public void PauseStopsTheBallAndTheNextUntilResumeAndResumeAfterAnOverBowlsTheNext() {
 		Launch("wait 8", "SelectGameMode 1", "SelectTeam 3", "SetTotalOvers 5", "Continue", "wait 4.3", "Pause");
 		float y = GameObject.Find("Ball(Clone)").transform.position.y;
