@@ -6,7 +6,7 @@ public class AndroidJavaObject {
 	protected string className;
 	string details = string.Empty;
 
-	public AndroidJavaObject(string className, params object[] args) {
+	public AndroidJavaObject(string className) {
 		this.className = className;
 	}
 
