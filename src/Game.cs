@@ -574,9 +574,9 @@ public class Game : MonoBehaviour {
 		}
 		else if(Txt_PlayerStatus == "Match Tied...!!!")
 		{
-			// TotalOvers/2 is 0 only for a 1-over match, so a tie earns 1 bonus there and
-			// TotalOvers otherwise.
-			CurrBonusPoints = GameConstants.TotalOvers/2 == 0? 1 : GameConstants.TotalOvers;
+			// A tie earns half the win bonus. TotalOvers/2 is 0 only for a 1-over match, so a tie
+			// earns 1 bonus there.
+			CurrBonusPoints = GameConstants.TotalOvers/2 == 0? 1 : GameConstants.TotalOvers/2;
 		}
 		else
 		{
@@ -661,10 +661,10 @@ public class Game : MonoBehaviour {
 			if(AdMobAndroid.isInterstitalReady())
 			{
 				AdMobAndroid.displayInterstital();
+				// The handler removes itself when it runs, so it is only attached once for each
+				// interstitial shown.
+				AdMobAndroidManager.interstitialDismissingScreenEvent += HandleinterstitialDismissingScreenEvent;
 			}
-			// The handler removes itself when it runs, so it is only attached once for each
-			// interstitial shown.
-			AdMobAndroidManager.interstitialDismissingScreenEvent += HandleinterstitialDismissingScreenEvent;
 		}
 		GameConstants.AdCounter++;
 	}

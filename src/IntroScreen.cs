@@ -22,16 +22,16 @@ public class IntroScreen : MonoBehaviour {
         
         if(AdMobAndroid.isInterstitalReady()){
         	AdMobAndroid.displayInterstital();
+        	AdMobAndroidManager.interstitialDismissingScreenEvent += HandleinterstitialDismissingScreenEvent;
         }
         else{
         	AdMobAndroid.requestInterstital(GameConstants.CCL_Interstitial);
         	yield return new WaitForSeconds(2f);
         	if(AdMobAndroid.isInterstitalReady()){
         		AdMobAndroid.displayInterstital();
+        		AdMobAndroidManager.interstitialDismissingScreenEvent += HandleinterstitialDismissingScreenEvent;
         	}
         }
-
-        AdMobAndroidManager.interstitialDismissingScreenEvent += HandleinterstitialDismissingScreenEvent;
 
 	}
 

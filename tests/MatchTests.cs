@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +14,7 @@ public class MatchTests : GameTest {
 		Assert.Equal("Dreamers lost to " + GameConstants.TeamNames[GameConstants.Opponent] + "\nby " + (GameConstants.TargetRuns - 1) + " runs!", Text("Txt_MatchStatus"));
 		Assert.Equal(1, GameConstants.TotalMatchesLost);
 		Assert.Equal(1, GameConstants.TotalMatches);
+		Seen("Txt_BP: shown");
 	}
 
 	[Fact]
@@ -91,6 +93,18 @@ public class MatchTests : GameTest {
 			Application.LoadLevel("03_InGameScreen");
 			Engine.Flush();
 		}
+	}
+
+	[Fact]
+	public void AGameOverWithNoInterstitialReadyLeavesNothingToAnswerTheMenusAd() {
+		Chase();
+		// The stand-in fills every request; a phone without a network has no interstitial ready.
+		typeof(AdMobAndroid).GetField("ready", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		Play("wait 9", "ShowIntroScreen", "wait 8");
+		Seen("AdMob: interstitial shown");
+		Screen.GetStringBuilder().Clear();
+		Play("closead");
+		Assert.DoesNotContain("BGMusic: pauses", Lines());
 	}
 
 	[Fact]
