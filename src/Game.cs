@@ -91,13 +91,13 @@ public class Game : MonoBehaviour {
 				GameConstants.DivFactor = 16;
 			}
 			
-			TxtTarget = ("Target - "+ GameConstants.TargetRuns).ToString();
+			TxtTarget = "Target - "+ GameConstants.TargetRuns;
 		}
 		else if(GameConstants.IsFirstInningsOver)
 		{
 			// The chaser has to beat the first innings score by one run.
 			GameConstants.TargetRuns = GameConstants.FirstInningsScore+ 1;
-			TxtTarget = ("Target - "+ GameConstants.TargetRuns).ToString();			
+			TxtTarget = "Target - "+ GameConstants.TargetRuns;			
 		}
 		else
 		{
@@ -515,7 +515,7 @@ public class Game : MonoBehaviour {
 		if(!GameConstants.IsFirstInningsOver)
 		{
 			GameConstants.FirstInningsScore = GameConstants.TotalRuns;
-			GameConstants.FirstInningsText = (GameConstants.FirstInningsScore + "/"+ NmbrOfWickets).ToString();
+			GameConstants.FirstInningsText = GameConstants.FirstInningsScore + "/"+ NmbrOfWickets;
 			GameConstants.IsFirstInningsOver = true;
 			iTweenEvent.GetEvent(GameObject.Find("Btn_Cont"),"Show").Play();
 		}
@@ -523,7 +523,7 @@ public class Game : MonoBehaviour {
 		{
 			iTweenEvent.GetEvent(GameObject.Find("Btn_PlayAgain"),"Show").Play();
 			
-			GameObject.Find("Txt_Score_P2").GetComponent<tk2dTextMesh>().text = (GameConstants.TotalRuns + "/"+ NmbrOfWickets).ToString();
+			GameObject.Find("Txt_Score_P2").GetComponent<tk2dTextMesh>().text = GameConstants.TotalRuns + "/"+ NmbrOfWickets;
 			GameObject.Find("Txt_Score_P2").GetComponent<tk2dTextMesh>().Commit();
 		}
 		GameObject.Find("Txt_Score_P1").GetComponent<tk2dTextMesh>().text = GameConstants.FirstInningsText;
@@ -635,7 +635,7 @@ public class Game : MonoBehaviour {
 	private void HideBP()
 	{
 		GameObject.Find("Txt_BP").renderer.enabled = false;
-		GameObject.Find("Txt_TotalPoints").GetComponent<tk2dTextMesh>().text = Mathf.FloorToInt(GameConstants.TotalMatchPoints).ToString();
+		GameObject.Find("Txt_TotalPoints").GetComponent<tk2dTextMesh>().text = GameConstants.TotalMatchPoints.ToString();
 		GameObject.Find("Txt_TotalPoints").GetComponent<tk2dTextMesh>().Commit();
 		Debug.Log("Match Points New  = "+ GameConstants.TotalMatchPoints);
 	}

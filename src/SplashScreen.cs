@@ -21,7 +21,7 @@ public class SplashScreen : MonoBehaviour {
 			DontDestroyOnLoad(GameObject.Find("BGMusic"));
 		}
 
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 	    StartCoroutine(ShowIntroScreen());
 
