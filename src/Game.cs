@@ -646,8 +646,7 @@ public class Game : MonoBehaviour {
 
 		// Random.Range on ints excludes the upper bound, so this picks 1..5 and the rating popup
 		// shows about one time in five.
-		int temp = Random.Range(1,6);
-		if(temp == 2)
+		if(Random.Range(1,6) == 2)
 		{
 			iTweenEvent.GetEvent(GameObject.Find("PopUp_Rate"),"Show").Play();
 		}

@@ -83,8 +83,7 @@ public class GetTeamData : MonoBehaviour {
         WWW GETLB = new WWW(URL_LB, formLB);
         yield return GETLB;
         if(GETLB.error == null){
-			string[] LB_Fields = new string[11];
-	        LB_Fields = GETLB.text.Split("#"[0]);
+			string[] LB_Fields = GETLB.text.Split("#"[0]);
 	        for(int i = 0; i<LB_Fields.Length-1 && i < LB_Row.GetLength(0); i++){
 	            string[] temp = LB_Fields[i].Split("|"[0]);
 	            for (int j=0;j < temp.Length && j < LB_Row.GetLength(1);j++)

@@ -92,8 +92,7 @@ public class IntroScreen : MonoBehaviour {
 		else{
 			if(GameConstants.Player1_team == 0){
 				GameConstants.Player1_team = teamNumber;
-				string tempText = "Player 2 select Team";
-				SetTeamStatusText(tempText);
+				SetTeamStatusText("Player 2 select Team");
 			}
 			else{
 				GameConstants.Player2_team = teamNumber;
