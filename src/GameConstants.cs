@@ -50,8 +50,6 @@ public class GameConstants : MonoBehaviour {
 		IsGameOver = false;
 		IsGamePaused = false;
 		TotalRuns = 0;
-		IsGameOver = false;
-		IsGamePaused = false;
 	}
 	public static Texture2D OrangeCap,PurpleCap,MaxSixes,BestEco;
 
